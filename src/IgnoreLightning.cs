@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Turns the listed lights off before this camera culls.
+/// </summary>
+public class IgnoreLightning : MonoBehaviour
+{
+    public List<Light> Lights;
+    /// <summary>
+    /// Only runs on a GameObject with a Camera, and nothing here turns the lights back on.
+    /// </summary>
+    void OnPreCull()
+    {
+        foreach (Light m in Lights)
+        {
+            m.enabled = false;
+        }
+    }
+}

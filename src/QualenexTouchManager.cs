@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class QualenexTouchManager : MonoBehaviour
+{
+	private GameObject gObj;
+	private Plane objPlane;
+	private Vector3 mO;
+
+	private Ray GenerateMouseRay ()
+	{
+		Vector3 mousePosFar = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, Camera.main.farClipPlane);
+		Vector3 mousePosNear = new Vector3 (Input.mousePosition.x, Input.mousePosition.y, Camera.main.nearClipPlane);
+
+		Vector3 mousePosF = Camera.main.ScreenToWorldPoint (mousePosFar);
+		Vector3 mousePosN = Camera.main.ScreenToWorldPoint (mousePosNear);
+
+		// The ray runs from the near clip plane toward the far one through the touch point.
+		Ray mr = new Ray (mousePosN, mousePosF - mousePosN);
+		return mr;
+	}
+
+
+	void Update ()
+	{
+		if (Input.GetMouseButtonDown (0)) {
+			Ray ray = GenerateMouseRay ();
+			RaycastHit hit;
+
+			if (Physics.Raycast (ray.origin, ray.direction, out hit)) {
+				gObj = hit.transform.gameObject;
+				// The drag plane faces the camera and passes through the hit object, so the object
+				// moves parallel to the screen.
+				objPlane = new Plane (Camera.main.transform.forward * -1, gObj.transform.position);
+				Ray mRay = Camera.main.ScreenPointToRay (Input.mousePosition);
+				float rayDistance;
+				objPlane.Raycast (mRay, out rayDistance);
+
+				// The offset between the object and the touch point on the plane is kept, so the
+				// object does not jump to the finger.
+				mO = gObj.transform.position - mRay.GetPoint (rayDistance);
+			}
+		} else if (Input.GetMouseButton (0) && gObj) {
+
+			Ray mRay = Camera.main.ScreenPointToRay (Input.mousePosition);
+			float rayDistance;
+
+			if (objPlane.Raycast (mRay, out rayDistance)) {
+				gObj.transform.position = mRay.GetPoint (rayDistance) + mO;
+			}
+		} else if (Input.GetMouseButtonUp (0) && gObj) {
+			// Releasing the touch drops the reference, so the next drag needs a fresh raycast hit.
+			gObj = null;
+		}
+
+	}
+}
