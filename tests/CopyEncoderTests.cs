@@ -23,6 +23,7 @@ public class CopyEncoderTests
         var buffer = new byte[64];
         var output = new OutputBuffer(buffer);
         encoder.GetBlock(Input(1, 2, 3), output, true);
+        Assert.Equal(new byte[] { 0x01, 3, 0, 0xFC, 0xFF, 1, 2, 3 }, buffer.Take(output.BytesWritten));
         Assert.Equal(new byte[] { 1, 2, 3 }, Inflate(buffer, output));
 
         output = new OutputBuffer(buffer);
