@@ -167,9 +167,8 @@ public static class Scenes
                 manager.LevelMessage = "Room " + number + ": drag two pieces of furniture onto their places.";
                 manager.CameraAngle = At(Make("CameraAngle", room), 0, 1, -6);
                 manager.ShotLight = Hidden(Make("ShotLight", room, typeof(Light)));
-                var floor = At(Make("Floor", room, typeof(Collider), typeof(PositionIndex)), 0, 0, 5);
+                var floor = At(Make("Floor", room, typeof(Collider)), 0, 0, 5);
                 floor.transform.localScale = new Vector3(20, 20, 1);
-                floor.GetComponent<PositionIndex>().PositionalIndex = 1;
                 manager.ItemPositions = new GameObject[2];
                 manager.UIDraggers = new GameObject[2];
                 for (int p = 0; p < 2; p++)

@@ -47,9 +47,12 @@ public class ItemDropHandler : MonoBehaviour, IDropHandler
                     GameManager.instance.PlayPopUpFailureSound();
                     Debug.Log("PlayingPopUpFailure");
                 }
-                // Runs on success and failure alike; the hit collider needs a PositionIndex with a
-                // one-based index, and that position's first child is hidden.
-                ItemPositions[hit.collider.gameObject.GetComponent<PositionIndex>().PositionalIndex - 1].transform.GetChild(0).gameObject.SetActive(false);
+                // Runs on success and failure alike; where the hit collider has a PositionIndex with
+                // a one-based index, that position's first child is hidden.
+                if (hit.collider.gameObject.GetComponent<PositionIndex>() != null)
+                {
+                    ItemPositions[hit.collider.gameObject.GetComponent<PositionIndex>().PositionalIndex - 1].transform.GetChild(0).gameObject.SetActive(false);
+                }
             }
         }
     }

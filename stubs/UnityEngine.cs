@@ -442,7 +442,11 @@ namespace UnityEngine
             foreach (var b in live) if (b.gameObject.activeInHierarchy && started.Add(b)) Send(b, "Start");
             foreach (var b in live) if (b.gameObject.activeInHierarchy) Send(b, "Update");
             Triggers();
-            foreach (var c in Active<Camera>(Roots)) c.gameObject.SendMessage("OnPreCull");
+            foreach (var c in Active<Camera>(Roots))
+            {
+                c.gameObject.SendMessage("OnPreCull");
+                c.gameObject.SendMessage("OnPostRender");
+            }
             foreach (var routine in routines.ToList())
             {
                 if (routine.Current is WaitForSeconds wait && (wait.left -= seconds * Time.timeScale) > 1e-4f) continue;

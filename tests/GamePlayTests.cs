@@ -4,6 +4,14 @@ using Xunit;
 
 public class GamePlayTests : Session
 {
+    // Records whether the light is on as the camera that it sits on renders.
+    class LightProbe : MonoBehaviour
+    {
+        public Light light;
+        public bool? litWhileRendering;
+        void OnPreCull() => litWhileRendering = light.enabled;
+    }
+
     void LoadRoom(int floor, int room)
     {
         Save(("FloorSelected", floor), ("RoomSelected", room), ("Coins", 1000));
@@ -42,8 +50,10 @@ public class GamePlayTests : Session
         Play("click Next");
         Drag("Icon1", ScreenPoint("Box"));
         Assert.NotNull(Find("Item1"));
+        var probe = GameManager.instance.ScreenShotCamera.AddComponent<LightProbe>();
+        probe.light = light;
         Play("click Next", "wait 0.2");
-        Assert.False(light.enabled);
+        Assert.Equal((false, true), (probe.litWhileRendering, light.enabled));
         Play("wait 2.3");
         Assert.Equal((2000, "2000", 1), (Saved("Coins"), Find("CoinsText").GetComponent<Text>().text, ConsoliAds.Instance.interstitialsShown));
         Assert.NotNull(Find("OriginalScreenOverlay"));
