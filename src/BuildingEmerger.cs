@@ -92,6 +92,7 @@ public class BuildingEmerger : MonoBehaviour
             }
             else if (once && !twice)
             {
+                twice = true;
                 CameraAnimator.SetTrigger("EnterBuilding");
                 AudioPlayer.PlayOneShot(BuildingEnterSound);
                 // A selection number of 0 plays the enter animation and sound but never loads a
@@ -103,8 +104,9 @@ public class BuildingEmerger : MonoBehaviour
                 }
             }
         }
-        else
+        else if (!twice)
         {
+            twice = true;
             CameraAnimator.SetTrigger("EnterBuilding");
             AudioPlayer.PlayOneShot(BuildingEnterSound);
             if (FloorSelectionNumber != 0)

@@ -148,7 +148,7 @@ public class GameManager : MonoBehaviour
 		if (PlayerPrefs.GetInt ("RemoveAds") == 0) {
 			ConsoliAds.Instance.ShowInterstitial (3);
 		}
-		GameAnalytics.NewProgressionEvent (GAProgressionStatus.Start, "Room Number " + PlayerPrefs.GetInt ("RoomSelected").ToString () + " Completed");
+		GameAnalytics.NewProgressionEvent (GAProgressionStatus.Complete, "Room Number " + PlayerPrefs.GetInt ("RoomSelected").ToString () + " Completed");
 	}
 
 	public void PlayCameraAnimation (string TriggerAndTime)

@@ -34,7 +34,7 @@ public class GSF_InAppController
 
 namespace GameAnalyticsSDK
 {
-    public enum GAProgressionStatus { Start }
+    public enum GAProgressionStatus { Start, Complete }
 
     public static class GameAnalytics
     {
