@@ -66,7 +66,7 @@ namespace Unity.IO.Compression {
         }
 
 
-        private const int PaddingSize = 5; // number of bytes to reserve for each HCCE block (currently only required for stored blocks)
+        private const int PaddingSize = 5; // number of bytes to reserve for each DEFLATE block (currently only required for stored blocks)
         private const int MaxUncompressedBlockSize = 65536;
     }
 }
