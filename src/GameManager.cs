@@ -156,9 +156,7 @@ public class GameManager : MonoBehaviour
 		NextButton.SetActive (false);
 		// The last character is the wait in whole seconds and the rest is the trigger name, so
 		// "ZoomIn3" fires "ZoomIn" and waits 3 s; a non-digit last character makes Convert throw.
-		string TimeString = TriggerAndTime.Substring (TriggerAndTime.Length - 1);
-		int TimeInt = Convert.ToInt32 (TimeString);
-		float TimeFloat = (float)TimeInt;
+		float TimeFloat = Convert.ToInt32 (TriggerAndTime.Substring (TriggerAndTime.Length - 1));
 		Debug.Log (TimeFloat);
 		TriggerAndTime = TriggerAndTime.Remove (TriggerAndTime.Length - 1);
 		Camera.main.gameObject.GetComponent<Animator> ().SetTrigger (TriggerAndTime);

@@ -15,7 +15,7 @@ public class ItemGenerator : MonoBehaviour {
 	}
 	public void OnPointItemA(){
 		Vector3 temp=new Vector3 (Input.mousePosition.x,Input.mousePosition.y,0);
-		Temp = Instantiate (ItemA, temp, Quaternion.identity)as GameObject;
+		Temp = Instantiate (ItemA, temp, Quaternion.identity);
 		// Spawned items are scaled to a tenth of their prefab size.
 		Temp.transform.localScale = new Vector3 (0.1f,0.1f,0.1f);
 

@@ -9,7 +9,7 @@ public class QualenexCameraAspectRatioSetter : MonoBehaviour
 		// ones.
 		float targetaspect = 1.6f;
 
-		float windowaspect = (float)Screen.width / (float)Screen.height;
+		float windowaspect = (float)Screen.width / Screen.height;
 
 		// At 1.5 / 1.6 = 0.9375 the viewport is 93.75% tall and sits 3.125% from the bottom.
 		float scaleheight = windowaspect / targetaspect;

@@ -24,9 +24,9 @@ namespace Unity.IO.Compression {
             // write bfinal and type bits 
             //                            
             if (isFinal) {
-                output.WriteBits(3, (uint)0x01);    // write 001 to the first three bits of a byte - "final" flag and type 00 
+                output.WriteBits(3, 0x01);    // write 001 to the first three bits of a byte - "final" flag and type 00 
             } else {
-                output.WriteBits(3, (uint)0x00);    // write 000 to the first three bits of a byte - "non-final" flag and type 00
+                output.WriteBits(3, 0x00);    // write 000 to the first three bits of a byte - "non-final" flag and type 00
             }
 
             // Stored blocks must start byte-aligned after the 3 header bits, so the partial byte
