@@ -10,7 +10,7 @@ public class ItemDragHandler : MonoBehaviour, IDragHandler, IEndDragHandler
     void Start()
     {
         // Stores local position so the icon can snap back inside its parent after a drag.
-        OriginalPosition = new Vector3(transform.transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
+        OriginalPosition = transform.localPosition;
     }
     public void OnDrag(PointerEventData eventData)
     { 

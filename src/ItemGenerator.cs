@@ -10,7 +10,7 @@ public class ItemGenerator : MonoBehaviour {
 		if (ItemMove) {
 			// The screen-space mouse position is used directly as the world position, so this only
 			// lines up with a screen-space parent.
-			MovableObject.transform.position = new Vector3 (Input.mousePosition.x,Input.mousePosition.y,Input.mousePosition.z);
+			MovableObject.transform.position = Input.mousePosition;
 		}
 	}
 	public void OnPointItemA(){

@@ -15,8 +15,7 @@ public class QualenexTouchManager : MonoBehaviour
 		Vector3 mousePosN = Camera.main.ScreenToWorldPoint (mousePosNear);
 
 		// The ray runs from the near clip plane toward the far one through the touch point.
-		Ray mr = new Ray (mousePosN, mousePosF - mousePosN);
-		return mr;
+		return new Ray (mousePosN, mousePosF - mousePosN);
 	}
 
 
