@@ -81,21 +81,20 @@ public class FloorSelection : MonoBehaviour
 
 	public void MemoryFunction ()
 	{
-		int RoomsUnlocked = 0;
 		// FloorsUnlocked is 0 on first start, so no branch runs and only the default block meshes
 		// show; values above 6 also match no branch.
-		RoomsUnlocked = PlayerPrefs.GetInt ("FloorsUnlocked");
-		if (RoomsUnlocked == 1) {
+		int FloorsUnlocked = PlayerPrefs.GetInt ("FloorsUnlocked");
+		if (FloorsUnlocked == 1) {
 			for (int i = 0; i < BlockAMeshes.Length; i++) {
 				BlockAMeshes [i].enabled = true;
 			}
-		} else if (RoomsUnlocked == 2) {
+		} else if (FloorsUnlocked == 2) {
 			for (int i = 0; i < BlockAMeshes.Length; i++) {
 				BlockAMeshes [i].enabled = true;
 			}
 			BlockB.enabled = true;
 			BlockB.gameObject.SetActive (true);
-		} else if (RoomsUnlocked == 3) {
+		} else if (FloorsUnlocked == 3) {
 			for (int i = 0; i < BlockAMeshes.Length; i++) {
 				BlockAMeshes [i].enabled = true;
 			}
@@ -103,7 +102,7 @@ public class FloorSelection : MonoBehaviour
 			BlockC.enabled = true;
 			BlockB.gameObject.SetActive (true);
 			BlockC.gameObject.SetActive (true);
-		} else if (RoomsUnlocked == 4) {
+		} else if (FloorsUnlocked == 4) {
 			for (int i = 0; i < BlockAMeshes.Length; i++) {
 				BlockAMeshes [i].enabled = true;
 			}
@@ -113,7 +112,7 @@ public class FloorSelection : MonoBehaviour
 			BlockB.gameObject.SetActive (true);
 			BlockC.gameObject.SetActive (true);
 			BlockD.gameObject.SetActive (true);
-		} else if (RoomsUnlocked == 5) {
+		} else if (FloorsUnlocked == 5) {
 			for (int i = 0; i < BlockAMeshes.Length; i++) {
 				BlockAMeshes [i].enabled = true;
 			}
@@ -125,7 +124,7 @@ public class FloorSelection : MonoBehaviour
 			BlockC.gameObject.SetActive (true);
 			BlockD.gameObject.SetActive (true);
 			BlockE.gameObject.SetActive (true);
-		} else if (RoomsUnlocked == 6) {
+		} else if (FloorsUnlocked == 6) {
 			for (int i = 0; i < BlockAMeshes.Length; i++) {
 				BlockAMeshes [i].enabled = true;
 			}
@@ -140,9 +139,9 @@ public class FloorSelection : MonoBehaviour
 			BlockE.gameObject.SetActive (true);
 			BlockF.gameObject.SetActive (true);
 		}
-		// RoomsUnlocked indexes BuildingStars directly, so the array needs at least as many
+		// FloorsUnlocked indexes BuildingStars directly, so the array needs at least as many
 		// entries as the highest stored value, or this throws.
-		for (int i = 0; i < RoomsUnlocked; i++) {
+		for (int i = 0; i < FloorsUnlocked; i++) {
 			BuildingStars [i].SetActive (false);
 		}
 		// Called last so the next purchasable block is shown only after the unlocked blocks have
@@ -154,27 +153,27 @@ public class FloorSelection : MonoBehaviour
 	{
 		
 		int Balance = PlayerPrefs.GetInt ("Coins");
-		int BuildingCostDetector = PlayerPrefs.GetInt ("FloorsUnlocked");
+		int FloorsUnlocked = PlayerPrefs.GetInt ("FloorsUnlocked");
 		// Only the block after the highest unlocked one is offered, and only at 3000 coins or
 		// more; at 0 or 6 floors unlocked nothing is offered.
 		if (Balance >= 3000) {
-			if (BuildingCostDetector == 1) {
+			if (FloorsUnlocked == 1) {
 				// FloorsUnlocked counts from 1 here, so 1 selects BuildingBlocks[0]; the first
 				// child is assumed to be its purchase prompt.
-				BuildingBlocks [BuildingCostDetector - 1].SetActive (true);
-				BuildingBlocks [BuildingCostDetector - 1].transform.GetChild (0).gameObject.SetActive (true);
-			} else if (BuildingCostDetector == 2) {
-				BuildingBlocks [BuildingCostDetector - 1].SetActive (true);
-				BuildingBlocks [BuildingCostDetector - 1].transform.GetChild (0).gameObject.SetActive (true);
-			} else if (BuildingCostDetector == 3) {
-				BuildingBlocks [BuildingCostDetector - 1].SetActive (true);
-				BuildingBlocks [BuildingCostDetector - 1].transform.GetChild (0).gameObject.SetActive (true);
-			} else if (BuildingCostDetector == 4) {
-				BuildingBlocks [BuildingCostDetector - 1].SetActive (true);
-				BuildingBlocks [BuildingCostDetector - 1].transform.GetChild (0).gameObject.SetActive (true);
-			} else if (BuildingCostDetector == 5) {
-				BuildingBlocks [BuildingCostDetector - 1].SetActive (true);
-				BuildingBlocks [BuildingCostDetector - 1].transform.GetChild (0).gameObject.SetActive (true);
+				BuildingBlocks [FloorsUnlocked - 1].SetActive (true);
+				BuildingBlocks [FloorsUnlocked - 1].transform.GetChild (0).gameObject.SetActive (true);
+			} else if (FloorsUnlocked == 2) {
+				BuildingBlocks [FloorsUnlocked - 1].SetActive (true);
+				BuildingBlocks [FloorsUnlocked - 1].transform.GetChild (0).gameObject.SetActive (true);
+			} else if (FloorsUnlocked == 3) {
+				BuildingBlocks [FloorsUnlocked - 1].SetActive (true);
+				BuildingBlocks [FloorsUnlocked - 1].transform.GetChild (0).gameObject.SetActive (true);
+			} else if (FloorsUnlocked == 4) {
+				BuildingBlocks [FloorsUnlocked - 1].SetActive (true);
+				BuildingBlocks [FloorsUnlocked - 1].transform.GetChild (0).gameObject.SetActive (true);
+			} else if (FloorsUnlocked == 5) {
+				BuildingBlocks [FloorsUnlocked - 1].SetActive (true);
+				BuildingBlocks [FloorsUnlocked - 1].transform.GetChild (0).gameObject.SetActive (true);
 			}
 		}
 	}

@@ -122,20 +122,20 @@ public class RoomSelection : MonoBehaviour
 	void MemoryFunction ()
 	{
 		int ActiveNO = 0;
-		int showFloor = PlayerPrefs.GetInt ("FloorsUnlocked");
+		int FloorsUnlocked = PlayerPrefs.GetInt ("FloorsUnlocked");
 		// Cumulative count of playable rooms per unlocked floor count: 3, 6, 8, 11, 14, 16.
 		// InterActiveButtons needs at least 16 entries.
-		if (showFloor == 1) {
+		if (FloorsUnlocked == 1) {
 			ActiveNO = 3;
-		} else if (showFloor == 2) {
+		} else if (FloorsUnlocked == 2) {
 			ActiveNO = 6;
-		} else if (showFloor == 3) {
+		} else if (FloorsUnlocked == 3) {
 			ActiveNO = 8;
-		} else if (showFloor == 4) {
+		} else if (FloorsUnlocked == 4) {
 			ActiveNO = 11;
-		} else if (showFloor == 5) {
+		} else if (FloorsUnlocked == 5) {
 			ActiveNO = 14;
-		} else if (showFloor == 6) {
+		} else if (FloorsUnlocked == 6) {
 			ActiveNO = 16;
 		}
 		for (int i = 0; i < ActiveNO; i++) {
