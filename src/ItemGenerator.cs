@@ -3,7 +3,7 @@ using UnityEngine;
 public class ItemGenerator : MonoBehaviour {
 	public GameObject ItemA;
 	bool ItemMove;
-	GameObject Temp;
+	GameObject SpawnedItem;
 	GameObject MovableObject;
 
 	void Update(){
@@ -14,14 +14,14 @@ public class ItemGenerator : MonoBehaviour {
 		}
 	}
 	public void OnPointItemA(){
-		Vector3 temp=new Vector3 (Input.mousePosition.x,Input.mousePosition.y,0);
-		Temp = Instantiate (ItemA, temp, Quaternion.identity);
+		Vector3 position=new Vector3 (Input.mousePosition.x,Input.mousePosition.y,0);
+		SpawnedItem = Instantiate (ItemA, position, Quaternion.identity);
 		// Spawned items are scaled to a tenth of their prefab size.
-		Temp.transform.localScale = new Vector3 (0.1f,0.1f,0.1f);
+		SpawnedItem.transform.localScale = new Vector3 (0.1f,0.1f,0.1f);
 
 	}
 	public void ChangeItemPosition(){
-		MovableObject = Temp;
+		MovableObject = SpawnedItem;
 		ItemMove = true;
 	}
 }

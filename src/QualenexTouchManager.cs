@@ -4,7 +4,7 @@ public class QualenexTouchManager : MonoBehaviour
 {
 	private GameObject gObj;
 	private Plane objPlane;
-	private Vector3 mO;
+	private Vector3 offset;
 
 	private Ray GenerateMouseRay ()
 	{
@@ -36,7 +36,7 @@ public class QualenexTouchManager : MonoBehaviour
 
 				// The offset between the object and the touch point on the plane is kept, so the
 				// object does not jump to the finger.
-				mO = gObj.transform.position - mRay.GetPoint (rayDistance);
+				offset = gObj.transform.position - mRay.GetPoint (rayDistance);
 			}
 		} else if (Input.GetMouseButton (0) && gObj) {
 
@@ -44,7 +44,7 @@ public class QualenexTouchManager : MonoBehaviour
 			float rayDistance;
 
 			if (objPlane.Raycast (mRay, out rayDistance)) {
-				gObj.transform.position = mRay.GetPoint (rayDistance) + mO;
+				gObj.transform.position = mRay.GetPoint (rayDistance) + offset;
 			}
 		} else if (Input.GetMouseButtonUp (0) && gObj) {
 			// Releasing the touch drops the reference, so the next drag needs a fresh raycast hit.
